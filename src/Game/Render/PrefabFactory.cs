@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using Game.Util;
+using UnityEngine;
+
+namespace Game.Render {
+    public class PrefabFactory {
+
+        /// <summary>
+        /// Caches by path, including failed loads, so a missing prefab is looked up only once.
+        /// </summary>
+        private IDictionary<string, GameObject> prefabes;
+
+        public PrefabFactory() {
+            prefabes = new Dictionary<string, GameObject>();
+        }
+
+        public GameObject GetPrefab(string name) {
+            if (!prefabes.ContainsKey(name)) {
+                Debug.Log("load prefab : " + name);
+                GameObject prefab = ResourceLoader.Load<GameObject>(name);
+                prefabes.Add(name, prefab);
+            }
+            return prefabes[name];
+        }
+    }
+
+}
