@@ -29,6 +29,7 @@ namespace Idiom.Scene
         protected override void InitUI()
         {
             BeanFactory.GetBean<UI.GameUI>();
+            BeanFactory.GetBean<UI.BgMusicHandler>();
             BeanFactory.GetBean<UI.ChainHistoryPane>();
             BeanFactory.GetBean<UI.GameInputPane>();
             BeanFactory.GetBean<UI.GameAnswerPane>();

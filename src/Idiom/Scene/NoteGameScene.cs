@@ -28,6 +28,7 @@ namespace Idiom.Scene
         protected override void InitUI()
         {
             BeanFactory.GetBean<UI.GameUI>();
+            BeanFactory.GetBean<UI.BgMusicHandler>();
             BeanFactory.GetBean<UI.NoteQuestionPane>();
             BeanFactory.GetBean<UI.GameInputPane>();
             BeanFactory.GetBean<UI.GameAnswerPane>();

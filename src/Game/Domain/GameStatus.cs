@@ -1,0 +1,7 @@
+namespace Game.Domain {
+    public enum GameStatus {
+        RUNNING,
+        WIN
+    }
+
+}
