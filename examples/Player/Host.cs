@@ -102,7 +102,8 @@ namespace Player
             if (!IsShown(transform)) return;
             screen.Append(path);
             Text text;
-            if (transform.TryGetComponent(out text) && text.text != "") screen.Append(" \"" + text.text.Replace("\n", "\\n") + "\"");
+            // A '\0' draws nothing, as in Unity (the history pane blanks its slots with it).
+            if (transform.TryGetComponent(out text) && text.text.Trim('\0') != "") screen.Append(" \"" + text.text.Replace("\0", "").Replace("\n", "\\n") + "\"");
             Image image;
             if (transform.TryGetComponent(out image) && image.enabled && image.sprite != null) screen.Append(" sprite=" + image.sprite.name);
             Button button;
