@@ -95,8 +95,7 @@ namespace Player
             else for (int i = int.Parse(range[0]); i <= int.Parse(range[1]); i++) expanded.Add(i.ToString());
             foreach (string name in expanded)
             {
-                GameObject found = parent == null ? GameObject.Find("/" + name) : null;
-                Transform child = parent == null ? found == null ? null : found.transform : parent.Find(name);
+                Transform child = parent != null ? parent.Find(name) : GameObject.Find("/" + name)?.transform;
                 if (child == null)
                 {
                     child = new GameObject(name).transform;

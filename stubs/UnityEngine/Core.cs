@@ -182,8 +182,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Behaviour behaviour in EngineLoop.Behaviours<Camera>()) return (Camera)behaviour;
-                return null;
+                List<Camera> cameras = EngineLoop.Behaviours<Camera>();
+                return cameras.Count > 0 ? cameras[0] : null;
             }
         }
     }
@@ -205,7 +205,8 @@ namespace UnityEngine
             SceneManager.SwitchPendingScene();
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour behaviour in Behaviours<MonoBehaviour>())
+            List<MonoBehaviour> behaviours = Behaviours<MonoBehaviour>();
+            foreach (MonoBehaviour behaviour in behaviours)
             {
                 if (behaviour.started) continue;
                 behaviour.started = true;
@@ -213,9 +214,9 @@ namespace UnityEngine
             }
             for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime)
             {
-                foreach (MonoBehaviour behaviour in Behaviours<MonoBehaviour>()) behaviour.SendMessage("FixedUpdate");
+                foreach (MonoBehaviour behaviour in behaviours) behaviour.SendMessage("FixedUpdate");
             }
-            foreach (MonoBehaviour behaviour in Behaviours<MonoBehaviour>()) behaviour.SendMessage("Update");
+            foreach (MonoBehaviour behaviour in behaviours) behaviour.SendMessage("Update");
             coroutines.RemoveAll(routine => !routine.MoveNext());
         }
 

@@ -130,20 +130,17 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0)
         {
-            object value;
-            return Values().TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
+            return Get(key, defaultValue);
         }
 
         public static float GetFloat(string key, float defaultValue = 0f)
         {
-            object value;
-            return Values().TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
+            return Get(key, defaultValue);
         }
 
         public static string GetString(string key, string defaultValue = "")
         {
-            object value;
-            return Values().TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
+            return Get(key, defaultValue);
         }
 
         public static void SetInt(string key, int value)
@@ -171,6 +168,12 @@ namespace UnityEngine
         {
             Values().Clear();
             Save();
+        }
+
+        private static T Get<T>(string key, T defaultValue)
+        {
+            object value;
+            return Values().TryGetValue(key, out value) && value is T ? (T)value : defaultValue;
         }
 
         private static void Set(string key, object value)
