@@ -73,6 +73,8 @@ namespace Player
                     Add(Dict, Note);
                     break;
             }
+            // The game scenes' background clip, which Unity's scene would give GameController's AudioSource.
+            if (scene.EndsWith("Game")) GameObject.Find("GameController").GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Audio/bg");
             // Closed only by its own button, so it starts closed.
             Hide("Canvas/AchievemanetChangePane");
         }

@@ -105,9 +105,9 @@ namespace Idiom.Tests
         public void BackgroundMusicStartsWhenALevelStarts()
         {
             OpenMode("NoteGameButton");
-            Assert.Matches("audio stop : GameController\\n(.*\\n)*audio play : GameController", log.ToString());
+            Assert.Matches("audio stop : GameController\\n(.*\\n)*audio play : GameController, clip=bg", log.ToString());
             PassLevels(1);
-            Assert.Equal(2, Regex.Matches(log.ToString(), "audio play : GameController").Count);
+            Assert.Equal(2, Regex.Matches(log.ToString(), "audio play : GameController, clip=bg").Count);
         }
     }
 }
