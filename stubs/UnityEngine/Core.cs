@@ -11,6 +11,11 @@ namespace UnityEngine
     public class Object
     {
         public virtual string name { get; set; }
+
+        /// <summary>Nothing here holds native memory, so a texture or sprite has nothing to release.</summary>
+        public static void Destroy(Object obj)
+        {
+        }
     }
 
     public class GameObject : Object

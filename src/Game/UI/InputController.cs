@@ -248,7 +248,7 @@ namespace Game.UI {
 
         }
         private void TouchStationary(PointerInfo pointer, Touch touch) {
-
+            pointer.PreviousPosition = pointer.CurrentPosition;
         }
         /// <summary>
         /// Same two-tick UP then END sequence as the mouse, so a lost touch still reports one

@@ -36,6 +36,7 @@ namespace Game.Util
 				Debug.Log("load complete : url=" + url + ", dt=" + (Time.time - startTime));
                 callback(texHandler.texture);
             }
+            request.Dispose();
         }
     }
 }

@@ -16,6 +16,7 @@ namespace Idiom.UI
         Image image;
         Transform loading;
         LevelManager levelManager;
+        Sprite loadedSprite;
 
         public ImgQuestionPane()
         {
@@ -50,13 +51,21 @@ namespace Idiom.UI
                 if (content != null)
                 {
                     Debug.Log("load as binary : " + path);
+                    // The texture and sprite made for an earlier level are destroyed before new
+                    // ones replace them.
+                    if (loadedSprite != null)
+                    {
+                        Object.Destroy(loadedSprite.texture);
+                        Object.Destroy(loadedSprite);
+                    }
                     // The initial size is replaced by LoadImage, which resizes the texture to the
                     // decoded image.
                     Texture2D texture2D = new Texture2D((int)image.preferredWidth, (int)image.preferredHeight);
                     texture2D.LoadImage(content.bytes);
                     // Pivot at the centre, since Vector2.one / 2 is (0.5, 0.5). If neither load
                     // succeeds, the previous level's sprite stays shown.
-                    image.sprite = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), Vector2.one / 2);
+                    loadedSprite = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), Vector2.one / 2);
+                    image.sprite = loadedSprite;
                 }
             }
         }
