@@ -277,9 +277,9 @@ namespace Game.UI {
             if (p0.Step != PointerInfo.STEP_DRAG) return 0f;
             PointerInfo p1 = GetPointer(Input.GetTouch(1));
             if (p1.Step != PointerInfo.STEP_DRAG) return 0f;
-            float cdis = (p0.CurrentPosition - p1.CurrentPosition).magnitude;
-            float pdis= (p0.PreviousPosition - p1.PreviousPosition).magnitude;
-            return (pdis - cdis) / (200);
+            float currentDistance = (p0.CurrentPosition - p1.CurrentPosition).magnitude;
+            float previousDistance = (p0.PreviousPosition - p1.PreviousPosition).magnitude;
+            return (previousDistance - currentDistance) / (200);
         }
 
         public float GetRotate() {

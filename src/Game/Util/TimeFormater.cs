@@ -9,9 +9,8 @@ namespace Game.Util {
             int minute = ((int) time) / 60;
             int second = ((int) time) % 60;
             if (useFloat) {
-                // This field is hundredths of a second, not frames, despite the name.
-                int frame = (int) ((time % 1) * 100);
-                return minute.ToString("D2") + ":" + second.ToString("D2") + "." + frame.ToString("D2");
+                int hundredths = (int) ((time % 1) * 100);
+                return minute.ToString("D2") + ":" + second.ToString("D2") + "." + hundredths.ToString("D2");
             }
             return minute.ToString("D2") + ":" + second.ToString("D2");
         }

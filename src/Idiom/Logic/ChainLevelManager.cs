@@ -112,8 +112,8 @@ namespace Idiom.Logic
                 int index = level.answer.IndexOf(level.anchor);
                 prefilled[index] = answerChars[index].ToString();
             }
-            int anchor = RandomUtils.Range(0, answerChars.Length);
-            prefilled[anchor] = answerChars[anchor].ToString();
+            int secondIndex = RandomUtils.Range(0, answerChars.Length);
+            prefilled[secondIndex] = answerChars[secondIndex].ToString();
             return prefilled;
         }
 

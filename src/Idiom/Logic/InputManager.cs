@@ -52,11 +52,11 @@ namespace Idiom.Logic
         {
             Debug.Log("input : " + index);
             if (levelManager.IsWin()) return;
-			string inputState = inputChars[index];
-			if (inputState == null) return;
+			string inputChar = inputChars[index];
+			if (inputChar == null) return;
 			// A character leaves the board only when there is a free answer slot for it. A full
 			// answer leaves the board unchanged.
-			if(!FillTo(inputState, answerChars)) return;
+			if(!FillTo(inputChar, answerChars)) return;
 			inputChars[index] = null;
             gameEventManager.Broadcast(IdiomGameEvent.INPUT_CHANGE, null);
 			levelManager.CheckAnswer(GetAnswer());
@@ -116,11 +116,11 @@ namespace Idiom.Logic
         {
             Debug.Log("remove : " + index);
             if (levelManager.IsWin()) return;
-			string outputState = answerChars[index];
-			if (outputState == null) return;
+			string answerChar = answerChars[index];
+			if (answerChar == null) return;
             // Prefilled characters are fixed and cannot be sent back to the board.
             if (IsPrefilled(index)) return;
-			if(!FillTo(outputState, inputChars)) return;
+			if(!FillTo(answerChar, inputChars)) return;
 			answerChars[index] = null;
             gameEventManager.Broadcast(IdiomGameEvent.INPUT_CHANGE, null);
         }

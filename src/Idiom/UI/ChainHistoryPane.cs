@@ -81,8 +81,8 @@ namespace Idiom.UI
             {
                 // Walks the passed list backwards, so child 0 gets the most recent level. With
                 // passed levels [a, b, c], the lines show c, b, a.
-                var level = levels[levels.Count - 1 - i];
-                var levelInfo = levelManager.GetLevelById(level);
+                var levelId = levels[levels.Count - 1 - i];
+                var levelInfo = levelManager.GetLevelById(levelId);
                 var line = pane.GetChild(i);
                 UpdateChars(line, levelInfo.answer);
             }
