@@ -8,19 +8,19 @@ namespace Game.Render {
         /// <summary>
         /// Caches by path, including failed loads, so a missing prefab is looked up only once.
         /// </summary>
-        private IDictionary<string, GameObject> prefabes;
+        private IDictionary<string, GameObject> prefabs;
 
         public PrefabFactory() {
-            prefabes = new Dictionary<string, GameObject>();
+            prefabs = new Dictionary<string, GameObject>();
         }
 
         public GameObject GetPrefab(string name) {
-            if (!prefabes.ContainsKey(name)) {
+            if (!prefabs.ContainsKey(name)) {
                 Debug.Log("load prefab : " + name);
                 GameObject prefab = ResourceLoader.Load<GameObject>(name);
-                prefabes.Add(name, prefab);
+                prefabs.Add(name, prefab);
             }
-            return prefabes[name];
+            return prefabs[name];
         }
     }
 

@@ -37,7 +37,7 @@ namespace Idiom.UI
         /// 成就变更面板
         /// </summary>
         /// <value></value>
-        private Transform achievemanetChangePane;
+        private Transform achievementChangePane;
 
         /// <summary>
         /// 关卡文字
@@ -84,7 +84,7 @@ namespace Idiom.UI
             GetGameEventManager().AddListener(GameEvent.GAME_STATUS_CHANGE, UpdateUI);
             // Rank-up only schedules a popup. The rank label itself refreshes through UpdateUI on
             // level or status change.
-            GetGameEventManager().AddListener(IdiomGameEvent.ACHIEVEMENT_CHANGE, OnAchievemanetChange);
+            GetGameEventManager().AddListener(IdiomGameEvent.ACHIEVEMENT_CHANGE, OnAchievementChange);
         }
 
         /// <summary>
@@ -122,14 +122,14 @@ namespace Idiom.UI
                 button.onClick.AddListener(levelManager.Reset);
             }
 
-            achievemanetChangePane = canvas.Find("AchievemanetChangePane");
-            if (achievemanetChangePane != null)
+            achievementChangePane = canvas.Find("AchievemanetChangePane");
+            if (achievementChangePane != null)
             {
-                var button = achievemanetChangePane.Find("Button").GetComponent<Button>();
+                var button = achievementChangePane.Find("Button").GetComponent<Button>();
                 button.onClick.AddListener(() =>
                 {
                     // The popup is closed only by its own button and is never hidden by UpdateUI.
-                    achievemanetChangePane.gameObject.SetActive(false);
+                    achievementChangePane.gameObject.SetActive(false);
                 });
             }
         }
@@ -140,9 +140,9 @@ namespace Idiom.UI
         /// </summary>
         /// <param name="gameEvent"></param>
         /// <returns></returns>
-        void OnAchievemanetChange(GameEvent gameEvent = null)
+        void OnAchievementChange(GameEvent gameEvent = null)
         {
-            if (achievemanetChangePane == null)
+            if (achievementChangePane == null)
             {
                 return;
             }
@@ -157,8 +157,8 @@ namespace Idiom.UI
             // callback runs, not when the event fired.
             gameTimer.AddCallback(() =>
             {
-                achievemanetChangePane.gameObject.SetActive(true);
-                var textObj = achievemanetChangePane.Find("Text").GetComponent<Text>();
+                achievementChangePane.gameObject.SetActive(true);
+                var textObj = achievementChangePane.Find("Text").GetComponent<Text>();
                 textObj.text = string.Format("<color=#FFFFFF>等级提升</color> {0}", levelManager.GetAchievement());
             }, 1f);
         }

@@ -61,7 +61,7 @@ namespace Idiom.UI
         /// Hides the chosen menu parts, then broadcasts the event so the matching pane opens
         /// itself. The settings call keeps both parts visible.
         /// </summary>
-        private void ShowPane(string evnetType, bool hideButtons = false, bool hideTitle = false)
+        private void ShowPane(string eventType, bool hideButtons = false, bool hideTitle = false)
         {
             if(hideButtons) {
                 Hide(buttonPane);
@@ -69,7 +69,7 @@ namespace Idiom.UI
             if (hideTitle) {
                 Hide(titlePane);
             }
-            GetGameEventManager().Broadcast(evnetType, null);
+            GetGameEventManager().Broadcast(eventType, null);
         }
 
         private void OnShow(GameEvent gameEvent = null)
