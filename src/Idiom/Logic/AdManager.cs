@@ -80,8 +80,7 @@ namespace Idiom.Logic
             gameTimer.AddCallback(() => 
             {
                 ATInterstitialAd.Instance.setListener(new InterstitalCallback(this));
-                Dictionary<string, string> tempDictionary = new Dictionary<string, string>();
-                ATInterstitialAd.Instance.loadInterstitialAd(interstitialAdId, tempDictionary);
+                ATInterstitialAd.Instance.loadInterstitialAd(interstitialAdId, new Dictionary<string, string>());
             }, delay);
         }
     }

@@ -134,7 +134,7 @@ namespace Idiom.Logic
             for (int i = 0; i < confound.Length; i++) confound[i] = RandomUtils.Select(charDict);
             char[] answerChars = answer.ToCharArray();
             IList<int> indexes = new List<int>();
-            for (int i = 0; i < 24; i++) indexes.Add(i);
+            for (int i = 0; i < confound.Length; i++) indexes.Add(i);
             for (int i = 0; i < answerChars.Length; i++)
             {
                 int index = RandomUtils.Select(indexes);

@@ -39,8 +39,7 @@ namespace Idiom.Render
 
         private void InitObjs()
         {
-            Transform gameControllerTransform = GameObject.Find("GameController").transform;
-            audioSource = gameControllerTransform.GetComponent<AudioSource>();
+            audioSource = GameObject.Find("GameController").GetComponent<AudioSource>();
         }
 
         private void OnRight(GameEvent gameEvent)

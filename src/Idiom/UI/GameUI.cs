@@ -95,7 +95,7 @@ namespace Idiom.UI
         protected override void InitUI(GameEvent gameEvent = null)
         {
             var canvas = GameObject.Find("/Canvas").transform;
-            var controlPane = canvas.Find("ControlPane").transform;
+            var controlPane = canvas.Find("ControlPane");
 
             nextButton = controlPane.Find("NextButton");
             if (nextButton != null)
