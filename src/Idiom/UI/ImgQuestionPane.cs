@@ -4,7 +4,6 @@ using Game.UI;
 using Idiom.Logic;
 using UnityEngine;
 using UnityEngine.UI;
-using Texture2D = UnityEngine.Texture2D;
 
 namespace Idiom.UI
 {
